@@ -1,0 +1,5 @@
+public class HightScore {
+	public int score;
+	public string leveltolevel;
+	public string date;
+}
