@@ -145,6 +145,8 @@ public class EnemyDefinition : MonoBehaviour {
             icodeBehaviour.SetNode("Idle");
             icodeBehaviour.onReceiveEvent -= ICodeEventReceiver;
         }
+        // The shot routines stop with the object, so a respawned boss starts its first pattern again.
+        isShooting = false;
         if (childTrans != null) {
             // Clears any tilt left by the banking tweens in changeToNextState and rotateOther.
             childTrans.SetLocalEulerAngles(0, 0, 0);
@@ -433,9 +435,9 @@ public class EnemyDefinition : MonoBehaviour {
         {
             case EnemyType.SMALLENEMY:
             {
-                // Restarts any tweens still bound to this transform from a previous spawn before a
+                // Kills any tweens still bound to this transform from a previous spawn before a
                 // new path is started.
-                myTransform.DORestart();
+                myTransform.DOKill();
 
                 if (enemyPath.isMultiPath)
                 {
@@ -497,7 +499,7 @@ public class EnemyDefinition : MonoBehaviour {
             case EnemyType.MIDDLEENEMY:
                 if (enemyPath.isMultiPath)
                 {
-                    myTransform.DORestart();
+                    myTransform.DOKill();
 
                     // The entry leg uses a fixed speed of 6 instead of the data speed, so every
                     // middle craft enters at the same rate.
@@ -511,7 +513,7 @@ public class EnemyDefinition : MonoBehaviour {
                 }
                 else
                 {
-                    myTransform.DORestart();
+                    myTransform.DOKill();
 
                     myTransform.DOPath(enemyPath.singlePath, this.EnemySpeed, PathType.CatmullRom, PathMode.Full3D, 10,Color.blue)
                         .SetEase(Ease.Linear)
@@ -520,7 +522,7 @@ public class EnemyDefinition : MonoBehaviour {
                 }
                 break;
             case EnemyType.BOSSENEMY:
-                myTransform.DORestart();
+                myTransform.DOKill();
                 //播放Boss音樂 觸發主角發現Boss
                 SoundManager.instance.PlayBGM(BossClip);
                 myTransform.DOPath(enemyPath.singlePath, 6f, PathType.CatmullRom, PathMode.Full3D, 10,Color.blue)
@@ -557,7 +559,7 @@ public class EnemyDefinition : MonoBehaviour {
 
     void BossPlaneSecondPath(EnemyPath enemypath)
     {
-        // Guards against starting the first boss pattern again when this path is re-entered.
+        // Guards against starting the first boss pattern again within one spawn.
         if (!isShooting)
         {
             isShooting = true;
@@ -624,8 +626,8 @@ public class EnemyDefinition : MonoBehaviour {
                 // banks the other way, giving a single wobble.
                 childTrans.DOLocalRotate(childRotate, 0.5f).SetEase(Ease.Linear).SetLoops(2,LoopType.Yoyo)
                     .OnComplete(rotateOther).SetAutoKill(true);
-                icodeBehaviour.SetNode("AI");
             }
+            icodeBehaviour.SetNode("AI");
         }
     }
 

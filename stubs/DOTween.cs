@@ -49,16 +49,6 @@ namespace DG.Tweening
         // A completed tween is always removed.
         public Tween SetAutoKill(bool autoKillOnCompletion) { return this; }
 
-        internal void Restart()
-        {
-            elapsed = 0;
-            loop = 0;
-            if (started)
-            {
-                Apply(0);
-            }
-        }
-
         internal void Update(float deltaTime)
         {
             if (!started)
@@ -189,12 +179,10 @@ namespace DG.Tweening
             return tween;
         }
 
-        // Restarts the running tweens of the target.
-        public static int DORestart(this Transform target)
+        // Kills the running tweens of the target without completing them.
+        public static int DOKill(this Transform target)
         {
-            List<Tween> running = DOTween.tweens.Where(t => t.target == target).ToList();
-            running.ForEach(t => t.Restart());
-            return running.Count;
+            return DOTween.tweens.RemoveAll(t => t.target == target);
         }
     }
 }

@@ -165,6 +165,16 @@ public class EnemyTests
     }
 
     [Fact]
+    public void ASmallEnemyWithoutABodyToBankStillHandsOverToTheAI()
+    {
+        scene.small2.childTrans = null;
+        EnemyDefinition enemy = Fly(scene.small2, scene.smallMultiPath, 1);
+        ICodeBehaviour ai = enemy.GetComponent<ICodeBehaviour>();
+        RunUntil(() => ai.currentNode == "AI");
+        Assert.Equal("AI", ai.currentNode);
+    }
+
+    [Fact]
     public void TheAIsEventsShootAndSendTheCraftAlongItsExitPath()
     {
         EnemyDefinition enemy = Fly(scene.small2, scene.smallMultiPath, 1);
@@ -232,6 +242,19 @@ public class EnemyTests
         EnemyDefinition enemy = Fly(scene.middle1, scene.singlePath, 0);
         Assert.InRange(RunUntil(() => !enemy.gameObject.activeSelf), 27.31f / enemy.getEnemySpeed(), 27.31f / enemy.getEnemySpeed() + 0.05f);
         Assert.False(enemy.killable.EnemyAnimation.isPlaying);
+    }
+
+    [Fact]
+    public void ARespawnedMiddleEnemyNoLongerFliesItsOldLoop()
+    {
+        EnemyDefinition enemy = Fly(scene.middle1, scene.middlePath, 0);
+        RunUntil(() => enemy.killable.EnemyAnimation.isPlaying);
+        scene.pool.Despawn(enemy.transform);
+
+        Assert.Same(enemy, Fly(scene.middle1, scene.singlePath, 0));
+        RunUntil(() => !enemy.gameObject.activeSelf);
+        Scene.Run(1);
+        Near(new Vector3(4, 0, -12), enemy.transform.position);
     }
 
     [Fact]
