@@ -554,7 +554,7 @@ public class EnemyDefinition : MonoBehaviour {
         {
             killable.EnemyAnimation.Play();
         }
-        milldeEnemyShot();
+        middleEnemyShot();
     }
 
     void BossPlaneSecondPath(EnemyPath enemypath)
@@ -648,7 +648,7 @@ public class EnemyDefinition : MonoBehaviour {
         }
     }
 
-    private void milldeEnemyShot()
+    private void middleEnemyShot()
     {
         if (_shot != null && gameObject.activeSelf)
         {
