@@ -12,7 +12,7 @@ public class GameDataSingleton : Singleton<GameDataSingleton>
 	//current level
 	public string currentLevel;
 
-	//last Sceneeene
+	//last scene
 	public string lastSceneName;
 
 	//玩家選的飛機
